@@ -203,6 +203,7 @@ public class DLCScript : MonoBehaviour
         // The first check runs at once and only records progress, because downloadedCache starts
         // at -0.5; after that, two readings 7 seconds apart that match mean a stall.
         InvokeRepeating("checkAfter30Sec", 0f, 7.0f);
+        InvokeRepeating("CheckConnection", 1f, 1f);
         www = WWW.LoadFromCacheOrDownload(BundleURL + postAsset + ".unity3d", version);
        
         {
@@ -211,6 +212,7 @@ public class DLCScript : MonoBehaviour
             isDownloading = false;
             isDownloadInitiated = false;
             CancelInvoke("checkAfter30Sec");
+            CancelInvoke("CheckConnection");
             Debug.Log("done");
             if (www != null)
             {

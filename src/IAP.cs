@@ -70,6 +70,11 @@ public static class IAP
 			moneyPurchasedWithKey(purchase.productId);
 			}
 		};
+		GoogleIABManager.purchaseFailedEvent += (error ) =>
+		{
+			if( _purchaseCompletionAction != null )
+				_purchaseCompletionAction( false );
+		};
 		GoogleIABManager.consumePurchaseSucceededEvent += (purchase ) =>
 		{
 			if( _purchaseCompletionAction != null )

@@ -94,28 +94,28 @@ public class IAPComboUI : MonoBehaviourGUI
 					else if (productId == ("com.welnovan.450000removeads"))//Now give the player what he should get with this item
 					{
 						GLOBAL.totalCredit += 450000;
-						PlayerPrefs.SetInt("Removeads",1);
+						PlayerPrefs.SetInt("RemoveAds",1);
 						Debug.LogError("450000 success");
 					}
 					
 					else if (productId == ("com.welnovan.1150000removeads")) //Now give the player what he should get with this item
 					{
 						GLOBAL.totalCredit += 1150000;
-						PlayerPrefs.SetInt("Removeads",1);
+						PlayerPrefs.SetInt("RemoveAds",1);
 						Debug.LogError("1150000 success");
 					}
 
  					else if (productId == ("com.welnovan.2700000removeads"))//Now give the player what he should get with this item
 					{
 						GLOBAL.totalCredit += 2700000;
-						PlayerPrefs.SetInt("Removeads",1);
+						PlayerPrefs.SetInt("RemoveAds",1);
 						Debug.LogError("2700000 success");
 					}
 					
 					else if (productId == ("com.welnovan.6000000removeads"))//Now give the player what he should get with this item
 					{
 						GLOBAL.totalCredit += 6000000;
-						PlayerPrefs.SetInt("Removeads",1);
+						PlayerPrefs.SetInt("RemoveAds",1);
 						Debug.LogError("6000000 success");
 					}
 				}

@@ -136,5 +136,7 @@ public class InAppManager : MonoBehaviour {
 	
 	public void ShowConnectionPopupWithMessage (string msg)
 	{
+		InternetConnPopup.SetActive(true);
+		InternetConnPopup.GetComponent<tk2dTextMesh>().text = msg;
 	}
 }

@@ -352,8 +352,7 @@ public class MenuManager : MonoBehaviour
     #endregion
     public void ShowCredit()
     {
-        // A missing key reads as 0, so the display shows "0".
-        txttotalCredits.GetComponent<tk2dTextMesh>().text = "" + PlayerPrefs.GetInt("CONSTANT.GAME_MONEY_STRING");
+        txttotalCredits.GetComponent<tk2dTextMesh>().text = "" + PlayerPrefs.GetInt(CONSTANT.GAME_MONEY_STRING);
     }
     void OnApplicationQuit()
     {

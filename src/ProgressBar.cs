@@ -43,13 +43,12 @@ public class ProgressBar : MonoBehaviour {
 		PlayerPrefs.SetFloat(CONSTANT.CURRENT_DIAMOND_SCALE_STRING,ProgressBg.transform.localScale.x);
 
 		// The divisor grows with level, so the same bet fills less of the bar at higher levels.
-		// Level 15 matches no range above and falls to the last branch, 180.
 		int levelNo = GLOBAL.getLevelNumber();
 		if (levelNo <= 10) {
 			progressKatsayi = 35;
 		} else if (levelNo > 10 && levelNo < 15) {
 			progressKatsayi = 55;
-		} else if (levelNo > 15 && levelNo < 30) {
+		} else if (levelNo >= 15 && levelNo < 30) {
 			progressKatsayi = 75;
 		} else if (levelNo >= 30 && levelNo < 45) {
 			progressKatsayi = 95;

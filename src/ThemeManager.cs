@@ -259,9 +259,7 @@ public class ThemeManager : MonoBehaviour {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (4));
 					Debug.LogError("into theme4 bundle != null");
 				} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			// The key is built from GLOBAL.selectedTheme, not from the number 4 that this button
-			// passes.
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level4") == 1) {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (4));
 						Debug.LogError("into theme4");
 				} else {
@@ -292,10 +290,10 @@ public class ThemeManager : MonoBehaviour {
 				} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
 			// In themes 5 to 8 a stored value other than 0 or 1 takes neither branch, so nothing
 			// happens.
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level5") == 1) {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (5));
 						Debug.LogError("into theme5");
-				} else if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 0) {
+				} else if (PlayerPrefs.GetInt ("Level5") == 0) {
 						DLCScript._instance.NetworkFail ();
 						Debug.LogError("into theme5 else");
 						txtUnLockThememsg.gameObject.SetActive(true);
@@ -323,10 +321,10 @@ public class ThemeManager : MonoBehaviour {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (6));
 					Debug.LogError("into theme6 bundle != null");
 				} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level6") == 1) {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (6));
 						Debug.LogError("into theme6");
-				} else if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 0) {
+				} else if (PlayerPrefs.GetInt ("Level6") == 0) {
 						DLCScript._instance.NetworkFail ();
 						Debug.LogError("into theme6 else");
 						txtUnLockThememsg.gameObject.SetActive(true);
@@ -354,10 +352,10 @@ public class ThemeManager : MonoBehaviour {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (7));
 					Debug.LogError("into theme7 bundle != null");
 				} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level7") == 1) {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (7));
 						Debug.LogError("into theme7");
-				} else if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 0) {
+				} else if (PlayerPrefs.GetInt ("Level7") == 0) {
 						DLCScript._instance.NetworkFail ();
 						Debug.LogError("into theme7 else");
 						txtUnLockThememsg.gameObject.SetActive(true);
@@ -385,10 +383,10 @@ public class ThemeManager : MonoBehaviour {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (8));
 					Debug.LogError("into theme8 bundle != null");
 				} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level8") == 1) {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (8));
 						Debug.LogError("into theme8");
-				} else if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 0) {
+				} else if (PlayerPrefs.GetInt ("Level8") == 0) {
 						DLCScript._instance.NetworkFail ();
 						Debug.LogError("into theme8 else");
 						txtUnLockThememsg.gameObject.SetActive(true);
@@ -418,7 +416,7 @@ public class ThemeManager : MonoBehaviour {
 				} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
 			// In themes 9 to 15 the offline failure branch calls NetworkFail without showing
 			// txtUnLockThememsg.
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level9") == 1) {
 						StartCoroutine (DLCScript._instance.DownloadAndCache (9));
 						Debug.LogError("into theme9");
 				} else {
@@ -446,7 +444,7 @@ public class ThemeManager : MonoBehaviour {
 			StartCoroutine (DLCScript._instance.DownloadAndCache (10));
 			Debug.LogError("into theme10 bundle != null");
 		} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level10") == 1) {
 				StartCoroutine (DLCScript._instance.DownloadAndCache (10));
 				Debug.LogError("into theme10");
 			} else {
@@ -474,7 +472,7 @@ public class ThemeManager : MonoBehaviour {
 			StartCoroutine (DLCScript._instance.DownloadAndCache (11));
 			Debug.LogError("into theme11 bundle != null");
 		} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level11") == 1) {
 				StartCoroutine (DLCScript._instance.DownloadAndCache (11));
 				Debug.LogError("into theme11");
 			} else {
@@ -501,7 +499,7 @@ public class ThemeManager : MonoBehaviour {
 			StartCoroutine (DLCScript._instance.DownloadAndCache (12));
 			Debug.LogError("into theme12 bundle != null");
 		} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level12") == 1) {
 				StartCoroutine (DLCScript._instance.DownloadAndCache (12));
 				Debug.LogError("into theme12");
 			} else {
@@ -528,7 +526,7 @@ public class ThemeManager : MonoBehaviour {
 			StartCoroutine (DLCScript._instance.DownloadAndCache (13));
 			Debug.LogError("into theme13 bundle != null");
 		} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level13") == 1) {
 				StartCoroutine (DLCScript._instance.DownloadAndCache (13));
 				Debug.LogError("into theme13");
 			} else {
@@ -555,7 +553,7 @@ public class ThemeManager : MonoBehaviour {
 			StartCoroutine (DLCScript._instance.DownloadAndCache (14));
 			Debug.LogError("into theme14 bundle != null");
 		} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level14") == 1) {
 				StartCoroutine (DLCScript._instance.DownloadAndCache (14));
 				Debug.LogError("into theme14");
 			} else {
@@ -582,7 +580,7 @@ public class ThemeManager : MonoBehaviour {
 			StartCoroutine (DLCScript._instance.DownloadAndCache (15));
 			Debug.LogError("into theme15 bundle != null");
 		} else if (DLCScript._instance.bundle == null && Application.internetReachability == NetworkReachability.NotReachable) {
-			if (PlayerPrefs.GetInt ("Level" + GLOBAL.selectedTheme) == 1) {
+			if (PlayerPrefs.GetInt ("Level15") == 1) {
 				StartCoroutine (DLCScript._instance.DownloadAndCache (15));
 				Debug.LogError("into theme15");
 			} else {
