@@ -27,16 +27,6 @@ public static class GoogleIABManager
     internal static void PurchaseFailed(string error) { purchaseFailedEvent?.Invoke(error); }
     internal static void Consumed(GooglePurchase purchase) { consumePurchaseSucceededEvent?.Invoke(purchase); }
     internal static void ConsumeFailed(string error) { consumePurchaseFailedEvent?.Invoke(error); }
-
-    internal static void Clear()
-    {
-        queryInventorySucceededEvent = null;
-        queryInventoryFailedEvent = null;
-        purchaseSucceededEvent = null;
-        purchaseFailedEvent = null;
-        consumePurchaseSucceededEvent = null;
-        consumePurchaseFailedEvent = null;
-    }
 }
 
 public static class GoogleIAB
@@ -74,7 +64,6 @@ public static class GoogleIAB
     {
         answersPaid = false;
         owned.Clear();
-        GoogleIABManager.Clear();
     }
 }
 

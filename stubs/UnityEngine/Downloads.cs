@@ -74,7 +74,8 @@ namespace UnityEngine
                 if (www.progress >= 1f)
                 {
                     running.Remove(www);
-                    File.AppendAllLines(CachePath, new[] { www.CacheEntry });
+                    if (!File.Exists(CachePath) || !File.ReadAllLines(CachePath).Contains(www.CacheEntry))
+                        File.AppendAllLines(CachePath, new[] { www.CacheEntry });
                     www.Finish();
                 }
             }

@@ -357,7 +357,8 @@ namespace UnityEngine
         /// <summary>As in the engine, an exception in a script is logged and the frame goes on.</summary>
         static void LogException(Exception e)
         {
-            Log.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
+            IEnumerable<string> frames = (e.StackTrace ?? "").Split(Environment.NewLine).Where(f => !f.Contains("System.Reflection") && !f.Contains("InvokeStub_"));
+            Log.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + string.Join(Environment.NewLine, frames));
         }
 
         // ---- Coroutines and invokes ----
