@@ -155,7 +155,6 @@ public static class Scenes
         sound.flipCard = new AudioClip("FlipCard");
         sound.numberOpen = new AudioClip("NumberOpen");
         sound.stopReel = new AudioClip("StopReel");
-        sound.gameObject.AddComponent<DontdestroyScript>();
 
         Make("Loader", null).AddComponent<Loader>();
 
@@ -179,8 +178,9 @@ public static class Scenes
         inApp.InternetConnPopup = Text("ShopMessage", shop.transform, "").gameObject;
         inApp.partIcles = Make("ShopParticles", shop.transform);
         inApp.partIcles.AddComponent<ParticleSystem>();
-        inApp.IapPurchased = Text("PurchasedMark", null, "Purchased").gameObject;
-        inApp.IapPurchased.AddComponent<DontdestroyScript>();
+        GameObject overlay = Make("Overlay", null, 0, 0, -7);
+        overlay.AddComponent<DontdestroyScript>();
+        inApp.IapPurchased = Text("PurchasedMark", overlay.transform, "Purchased").gameObject;
 
         var popup = Make("MessagePopup", null, 0, 0, -7).AddComponent<MessagePopupScript>();
         popup.MessageBox = Text("MessageText", popup, "");

@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string prefs = Path.Combine(Path.GetTempPath(), "slot-tests", Guid.NewGuid() + ".txt");
     protected readonly StringWriter log = new StringWriter();
+    protected bool startOffline;
 
     // The game's static fields as the process started them, which a new launch starts from.
     static readonly (FieldInfo, object)[] startingStatics = typeof(SlotMachine).Assembly.GetTypes()
@@ -33,6 +34,7 @@ public abstract class GameTest : IDisposable
         foreach (var (field, value) in startingStatics) field.SetValue(null, value);
         Engine.PrefsPath = prefs;
         Engine.Log = log;
+        Engine.Online = !startOffline;
         UnityEngine.Random.seed = 7;
         foreach ((string key, object value) in saved)
         {
@@ -82,20 +84,30 @@ public abstract class GameTest : IDisposable
 
     protected static int Saved(string key) { return PlayerPrefs.GetInt(key); }
 
+    protected const string NoWinTop = "0 3 6 0 0", NoWinMiddle = "1 4 7 1 1", NoWinBottom = "2 5 8 2 2";
+
+    protected static float Bar { get { return Find("ProgressFill").transform.localScale.x; } }
+
     /// <summary>
-    /// Spins, and while the last reel slows, puts these symbols in the window (rows top, middle,
-    /// bottom; a column for each reel), so that the machine stops on them and pays them.
+    /// Spins, and while the last reel slows, puts these symbols in the window's rows (top, middle,
+    /// bottom; a number for each reel), so that the machine stops on them and pays them. A seed,
+    /// when given, is the random state in which the result is worked out.
     /// </summary>
-    protected static void SpinWith(params int[][] rows)
+    protected static void SpinWith(string top, string middle, string bottom, int? seed = null)
     {
         Do("click Spin");
         Reel[] reels = SlotMachine.instance.reels;
         while (!reels[4].isStop) Engine.Frame();
         foreach (GameObject symbol in reels[4].objectList) symbol.GetComponent<ReelObject>().isSpin = false;
         reels[4].reelSpeed = 0.25f;
-        for (int reel = 0; reel < 5; reel++)
-            for (int row = 0; row < 3; row++)
-                reels[reel].objectList[3 - row].GetComponent<ReelObject>().objectType = rows[row][reel];
+        string[] rows = { top, middle, bottom };
+        for (int row = 0; row < 3; row++)
+        {
+            int[] symbols = rows[row].Split(' ').Select(int.Parse).ToArray();
+            for (int reel = 0; reel < 5; reel++)
+                reels[reel].objectList[3 - row].GetComponent<ReelObject>().objectType = symbols[reel];
+        }
+        if (seed.HasValue) UnityEngine.Random.seed = seed.Value;
         Engine.Frame();
     }
 
