@@ -155,10 +155,12 @@ public static class Scenes
         sound.flipCard = new AudioClip("FlipCard");
         sound.numberOpen = new AudioClip("NumberOpen");
         sound.stopReel = new AudioClip("StopReel");
+        sound.gameObject.AddComponent<DontdestroyScript>();
 
         Make("Loader", null).AddComponent<Loader>();
 
         var dlc = Make("DLC", null).AddComponent<DLCScript>();
+        dlc.gameObject.AddComponent<DontdestroyScript>();
         dlc.DownloadBars = Nulls(12);
         dlc.fillSprites = Nulls(12);
         dlc.notfParent = Make("NetworkNoticeBlocker", dlc, 0, 0, -8);

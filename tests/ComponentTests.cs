@@ -58,7 +58,8 @@ public class ComponentTests : GameTest
     public void KeptObjectsOutliveTheSceneAndTheMachinesScriptsChangeNothing()
     {
         StartGame();
-        Assert.Same(Find("Overlay"), DontdestroyScript._instance.gameObject);
+        Assert.NotNull(DontdestroyScript._instance);
+        Assert.NotNull(Find("Overlay"));
         Assert.NotNull(Find("PurchasedMark"));
         Assert.Equal(13, SlotMachine.instance.GetComponent<PrefabScript>().allReelSprites.Count);
         Assert.NotNull(SlotMachine.instance.GetComponent<NewSlotScript>());

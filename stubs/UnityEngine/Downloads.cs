@@ -37,7 +37,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object[]> served = new Dictionary<string, Object[]>();
         internal static readonly List<WWW> running = new List<WWW>();
-        public static float DownloadSeconds = 3f;
+        const float DownloadSeconds = 3f;
 
         readonly string url;
         readonly int version;

@@ -31,8 +31,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return o != null; }
 
-        public override string ToString() { return name; }
-
         public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position); }
@@ -57,8 +55,6 @@ namespace UnityEngine
         readonly Transform t;
 
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, true) { }
 
@@ -133,7 +129,7 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public Collider collider { get { return go.collider; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public string tag { get { return go.tag; } }
 
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
     }

@@ -36,8 +36,6 @@ namespace UnityEngine
             Vector3 d = a - b;
             return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
         }
-
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Vector4
@@ -83,7 +81,7 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27 }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public enum RuntimePlatform { Android = 11 }
 
