@@ -249,11 +249,13 @@ namespace UnityEngine
         /// <summary>The object has just become inactive: OnDisable, and its coroutines and invokes stop.</summary>
         internal static void Deactivated(GameObject go)
         {
-            Walk(go, b => { if (b.awakened && b.enabled) Send(b, "OnDisable"); });
+            Disable(go);
             foreach (Routine r in routines.ToArray())
                 if (!r.owner.go.activeInHierarchy) Finish(r);
             invocations.RemoveAll(i => !i.owner.go.activeInHierarchy);
         }
+
+        static void Disable(GameObject go) { Walk(go, b => { if (b.awakened && b.enabled) Send(b, "OnDisable"); }); }
 
         static void RunStarts()
         {
@@ -532,7 +534,7 @@ namespace UnityEngine
             if (obj.destroyed) return;
             if (obj is GameObject go)
             {
-                if (go.InScene && go.activeInHierarchy) Walk(go, b => { if (b.awakened && b.enabled) Send(b, "OnDisable"); });
+                if (go.InScene && go.activeInHierarchy) Disable(go);
                 Mark(go);
                 go.transform.SetParent(null);
             }
