@@ -16,7 +16,9 @@ public class GooglePurchase
 public static class GoogleIABManager
 {
     public static event Action<List<GooglePurchase>, List<string>> queryInventorySucceededEvent;
+#pragma warning disable CS0067 // The stand-in's inventory query always answers.
     public static event Action<string> queryInventoryFailedEvent;
+#pragma warning restore CS0067
     public static event Action<GooglePurchase> purchaseSucceededEvent;
     public static event Action<string> purchaseFailedEvent;
     public static event Action<GooglePurchase> consumePurchaseSucceededEvent;

@@ -502,7 +502,7 @@ namespace UnityEngine
         {
             for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (f.IsPublic || t.Assembly == typeof(Engine).Assembly))
+                    if (f.IsPublic || t.Assembly == typeof(Engine).Assembly)
                         f.SetValue(target, MapValue(f.GetValue(source), map));
         }
 
