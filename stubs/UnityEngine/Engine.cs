@@ -104,8 +104,12 @@ namespace UnityEngine
                 if (b.started && !b.destroyed && b.isActiveAndEnabled) Send(b, "Update");
             RunInvokes();
             RunRoutines();
-            foreach (Object obj in destroyQueue.ToArray()) DestroyNow(obj);
-            destroyQueue.Clear();
+            while (destroyQueue.Count > 0)
+            {
+                Object obj = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
+                DestroyNow(obj);
+            }
             if (pendingLevel >= 0)
             {
                 int level = pendingLevel;
