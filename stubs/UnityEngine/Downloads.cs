@@ -54,11 +54,12 @@ namespace UnityEngine
 
         string CacheEntry { get { return version + " " + url; } }
 
+        bool IsCached { get { return File.Exists(CachePath) && File.ReadAllLines(CachePath).Contains(CacheEntry); } }
+
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
             var www = new WWW(url, version);
-            bool cached = File.Exists(CachePath) && File.ReadAllLines(CachePath).Contains(www.CacheEntry);
-            if (cached && served.ContainsKey(url)) www.Finish();
+            if (www.IsCached && served.ContainsKey(url)) www.Finish();
             else if (!Engine.Online) www.Fail("Cannot connect to destination host");
             else if (!served.ContainsKey(url)) www.Fail("404 Not Found");
             else running.Add(www);
@@ -74,8 +75,7 @@ namespace UnityEngine
                 if (www.progress >= 1f)
                 {
                     running.Remove(www);
-                    if (!File.Exists(CachePath) || !File.ReadAllLines(CachePath).Contains(www.CacheEntry))
-                        File.AppendAllLines(CachePath, new[] { www.CacheEntry });
+                    if (!www.IsCached) File.AppendAllLines(CachePath, new[] { www.CacheEntry });
                     www.Finish();
                 }
             }
