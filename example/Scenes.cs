@@ -180,15 +180,15 @@ public static class Scenes
         inApp.InternetConnPopup = Text("ShopMessage", shop.transform, "").gameObject;
         inApp.partIcles = Make("ShopParticles", shop.transform);
         inApp.partIcles.AddComponent<ParticleSystem>();
-        GameObject overlay = Make("Overlay", null, 0, 0, -7);
-        overlay.AddComponent<DontdestroyScript>();
-        inApp.IapPurchased = Text("PurchasedMark", overlay.transform, "Purchased").gameObject;
+        // The objects kept across scenes sit under the DLC object, whose copy is destroyed when
+        // scene 0 loads again.
+        inApp.IapPurchased = Text("PurchasedMark", dlc, "Purchased").gameObject;
 
         var popup = Make("MessagePopup", null, 0, 0, -7).AddComponent<MessagePopupScript>();
         popup.MessageBox = Text("MessageText", popup, "");
         Button("MessageClose", popup, popup, "HidePopup");
 
-        GameObject centre = Make("ThemeCentre", null);
+        GameObject centre = Make("ThemeCentre", dlc);
         Box(centre, 1, 1).isTrigger = true;
         centre.AddComponent<Centre_Thing>();
 
@@ -276,6 +276,8 @@ public static class Scenes
     {
         Camera();
 
+        Make("Loader", null).AddComponent<Loader>();
+
         var gui = Make("GuiManager", null).AddComponent<GuiManager>();
         gui.Popup = Make("TotalWinPopup", gui, 0, 0, -6);
         Text("TotalWinTitle", gui.Popup.transform, "You Won");
@@ -307,6 +309,7 @@ public static class Scenes
             Button("StakeDown", panel, game, "OnBetDecrease"), Button("AutoSpin", panel, game, "OnAutoSpin"),
             game.SpinBtn, Button("Buy", panel, game, "OnBuy"), Button("Info", panel, game, "OnInstruction")
         };
+        Button("Home", panel, gui, "OnHome");
         game.StopBtn = Button("StopAutoSpin", panel, game, "StopAutospin");
         game.StopBtn.SetActive(false);
         game.AutoSpinMenu = Make("AutoSpinMenu", panel);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game scene's popups: the total-win popup that closes a bonus game, and the close of the
-/// level-up popup that ProgressBar shows.
+/// level-up popup that ProgressBar shows; and the way home to the main menu.
 /// </summary>
 public class GuiManager : MonoBehaviour {
 
@@ -38,5 +38,12 @@ public class GuiManager : MonoBehaviour {
 		SoundManager.instance.PlayButtonClickSound();
 		ProgressBar.instance.LevelUpPopUp.SetActive(false);
 		PopUpState = false;
+	}
+
+	// CurrentPanel 1 tells MenuManager that the menu was reached from the game.
+	public void OnHome() {
+		SoundManager.instance.PlayButtonClickSound();
+		PlayerPrefs.SetInt("CurrentPanel", 1);
+		Loader.instance.LoadLevel("MainMenu");
 	}
 }

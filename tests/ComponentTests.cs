@@ -57,9 +57,10 @@ public class ComponentTests : GameTest
     [Fact]
     public void KeptObjectsOutliveTheSceneAndTheMachinesScriptsChangeNothing()
     {
-        StartGame();
-        Assert.NotNull(DontdestroyScript._instance);
-        Assert.NotNull(Find("Overlay"));
+        Launch();
+        new GameObject("Kept").AddComponent<DontdestroyScript>();
+        Do("wait 1", "click Play", "click Theme1");
+        Assert.NotNull(Find("Kept"));
         Assert.NotNull(Find("PurchasedMark"));
         Assert.Equal(13, SlotMachine.instance.GetComponent<PrefabScript>().allReelSprites.Count);
         Assert.NotNull(SlotMachine.instance.GetComponent<NewSlotScript>());

@@ -270,4 +270,20 @@ public class MachineTests : GameTest
         Do("click InstructionClose", "wait 2");
         Assert.True(effect.enableEmission);
     }
+
+    [Fact]
+    public void HomeReturnsToTheMenuWhereAnotherThemeCanBePlayed()
+    {
+        StartGame(1, (CONSTANT.GAME_LEVEL_STRING, 3));
+        Do("click Spin", "wait 4", "click Home", "wait 1");
+        Assert.Equal("MainMenu", Engine.SceneName);
+        Do("click Play", "click Theme3", "click Spin", "wait 4");
+        Assert.Equal("500", Text("Bet"));
+        int credits = Saved(CONSTANT.GAME_MONEY_STRING);
+        Do("click Home", "wait 1", "click Credits");
+        Assert.Equal("" + credits, Text("Credits"));
+        var roots = Engine.SceneObjects().Where(go => go.transform.parent == null).Select(go => go.name).ToList();
+        Assert.Equal(roots.Distinct(), roots);
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
 }
