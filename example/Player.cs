@@ -1,5 +1,6 @@
 // The host's part: plays a player's commands on the running game and prints the screen.
-// Commands: click NAME, tap NAME, key escape, wait SECONDS, offline, online, pause, resume.
+// Commands: click NAME, tap NAME, key escape, wait SECONDS, offline, online, stall, unstall (the
+// bundle server stops and starts sending), pause, resume.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -61,6 +62,11 @@ public static class Player
             case "offline":
             case "online":
                 Engine.Online = verb == "online";
+                Engine.Frame();
+                return null;
+            case "stall":
+            case "unstall":
+                Engine.StallDownloads = verb == "stall";
                 Engine.Frame();
                 return null;
             case "pause":

@@ -8,7 +8,8 @@ using UnityEngine;
 
 public static class Scenes
 {
-    // DLCScript's bundle server: a theme's bundle is this, then its number, then ".unity3d".
+    // DLCScript's bundle server: a theme's bundle is this, then its number, then ".unity3d"; it
+    // takes three seconds to download, the small Extras bundle one.
     public const string BundleURL = "https://bundles.example/SlotMachine";
     public const string ExtrasURL = "https://bundles.example/Extras.unity3d";
 
@@ -23,9 +24,9 @@ public static class Scenes
         for (int n = 4; n <= 15; n++)
         {
             int theme = n;
-            Engine.RegisterBundle(BundleURL + n + ".unity3d", Engine.Prefab(() => Machine(theme)));
+            Engine.RegisterBundle(BundleURL + n + ".unity3d", 3, Engine.Prefab(() => Machine(theme)));
         }
-        Engine.RegisterBundle(ExtrasURL, Engine.Prefab(() => Art("ExtrasLogo", null)), Engine.Prefab(() => Art("Banner", null)));
+        Engine.RegisterBundle(ExtrasURL, 1, Engine.Prefab(() => Art("ExtrasLogo", null)), Engine.Prefab(() => Art("Banner", null)));
         bonusManagerPrefab = Engine.Prefab(BonusManagerPrefab);
         Engine.AddScene("MainMenu", MainMenu);
         Engine.AddScene("GameScene", GameScene);

@@ -199,6 +199,7 @@ public class DLCScript : MonoBehaviour
         isDownloading = true;
         isDownloadInitiated = true;
         downloaded = 0.0f;
+        downloadedCache = -0.5f;
         
         // The first check runs at once and only records progress, because downloadedCache starts
         // at -0.5; after that, two readings 7 seconds apart that match mean a stall.
@@ -238,7 +239,7 @@ public class DLCScript : MonoBehaviour
                 
 
                 // A value of 1 marks this theme as downloaded; checkAfter30Sec skips stall
-                // handling for a selected theme whose flag is 1.
+                // handling for a downloading theme whose flag is 1.
                 if (PlayerPrefs.GetInt("Level"+postAsset) == 0)
                 {
                     PlayerPrefs.SetInt("Level" + postAsset, 1);
@@ -383,9 +384,9 @@ public class DLCScript : MonoBehaviour
         downloaded = www.progress;
         Debug.LogError("Inside Check After 30 sec: " + downloaded + " : " + downloadedCache);
 
-        // Progress reading 0.42 at two checks in a row, while the theme is not yet marked
-        // downloaded, counts as a failure.
-        if (downloadedCache == downloaded && isDownloading && PlayerPrefs.GetInt("Level"+GLOBAL.selectedTheme)!=1)
+        // Progress reading 0.42 at two checks in a row, while the downloading theme (bar i is
+        // theme i + 4) is not yet marked downloaded, counts as a failure.
+        if (downloadedCache == downloaded && isDownloading && PlayerPrefs.GetInt("Level"+(i+4))!=1)
         {
             {
                 Debug.Log("!networkconnectivity in the downloading if(Loop) !!");

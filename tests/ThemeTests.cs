@@ -114,25 +114,31 @@ public class ThemeTests : GameTest
     [Fact]
     public void StalledDownloadShowsTheNotice()
     {
-        Launch((CONSTANT.GAME_LEVEL_STRING, 5));
-        Do("wait 1", "click Play", "click Theme4", "wait 1");
-        Engine.StallDownloads = true;
-        Do("wait 6");
+        Launch((CONSTANT.GAME_LEVEL_STRING, 80));
+        Do("wait 1", "click Play", "click Theme4", "wait 4", "click Home", "wait 1", "click Play", "click Theme5", "wait 1", "stall", "wait 6");
         Assert.Null(Text("NetworkNoticeText"));
         Do("wait 8");
         Assert.NotNull(Text("NetworkNoticeText"));
-        Assert.False(Find("DownloadBar4").activeSelf);
-        Assert.Equal("MainMenu", Engine.SceneName);
+        Assert.False(Find("DownloadBar5").activeSelf);
+        Do("click NetworkNoticeClose", "unstall", "click Theme6", "wait 4");
+        Assert.Equal(6, GLOBAL.selectedTheme);
+        Assert.Equal(0, Saved("Level5"));
     }
 
     [Fact]
     public void NetworkDroppingMidDownloadShowsTheNotice()
     {
-        Launch((CONSTANT.GAME_LEVEL_STRING, 5));
+        Launch((CONSTANT.GAME_LEVEL_STRING, 80));
         Do("wait 1", "click Play", "click Theme4", "wait 1", "offline", "wait 1.5");
         Assert.NotNull(Text("NetworkNoticeText"));
         Assert.False(Clickable("Theme1"));
         Do("click NetworkNoticeClose");
         Assert.True(Clickable("Theme1"));
+        Do("online", "click Theme5");
+        Assert.Null(Text("NetworkNoticeText"));
+        Do("wait 4");
+        Assert.Equal("1000", Text("Bet"));
+        Assert.Equal(0, Saved("Level4"));
+        Assert.DoesNotContain("NullReferenceException", log.ToString());
     }
 }

@@ -1,8 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): asset bundle downloads (Caching, WWW, AssetBundle).
 // The theme bundles' server can't be had, so the bundles are the ones that the host registers for
-// a url. A download's progress rises over DownloadSeconds of game time while the device is online
-// and stands still while it is offline or stalled; a finished download is kept in a cache file
-// beside the prefs, so a later launch loads that url and version without the network.
+// a url, with the seconds of game time that its download takes. A download's progress rises over
+// those seconds. One running while the server stalls receives nothing more, as the server has
+// dropped it; later ones are served when it sends again. A running download fails with an error
+// when the device goes offline, as a dropped connection ends the request. A finished download is
+// kept in a cache file beside the prefs, so a later launch loads that url and version without the
+// network.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,13 +38,13 @@ namespace UnityEngine
 
     public class WWW : IDisposable
     {
-        internal static readonly Dictionary<string, Object[]> served = new Dictionary<string, Object[]>();
+        internal static readonly Dictionary<string, (float seconds, Object[] assets)> served = new Dictionary<string, (float, Object[])>();
         internal static readonly List<WWW> running = new List<WWW>();
-        const float DownloadSeconds = 3f;
 
         readonly string url;
         readonly int version;
         AssetBundle bundle;
+        bool dropped;
 
         WWW(string url, int version) { this.url = url; this.version = version; }
 
@@ -68,12 +71,18 @@ namespace UnityEngine
 
         internal static void AdvanceAll()
         {
-            if (!Engine.Online || Engine.StallDownloads) return;
             foreach (WWW www in running.ToArray())
             {
-                www.progress = Math.Min(1f, www.progress + Engine.DeltaTime / DownloadSeconds);
-                if (www.progress >= 1f)
+                if (!Engine.Online)
                 {
+                    running.Remove(www);
+                    www.Fail("Cannot connect to destination host");
+                }
+                else if (Engine.StallDownloads || www.dropped) www.dropped = true;
+                else
+                {
+                    www.progress = Math.Min(1f, www.progress + Engine.DeltaTime / served[www.url].seconds);
+                    if (www.progress < 1f) continue;
                     running.Remove(www);
                     if (!www.IsCached) File.AppendAllLines(CachePath, new[] { www.CacheEntry });
                     www.Finish();
@@ -84,7 +93,7 @@ namespace UnityEngine
         void Finish()
         {
             progress = 1f;
-            bundle = new AssetBundle(served[url]);
+            bundle = new AssetBundle(served[url].assets);
             isDone = true;
         }
 

@@ -84,7 +84,7 @@ namespace UnityEngine
         }
 
         /// <summary>Serves a bundle at a url: its first asset is the main one.</summary>
-        public static void RegisterBundle(string url, params Object[] assets) { WWW.served[url] = assets; }
+        public static void RegisterBundle(string url, float seconds, params Object[] assets) { WWW.served[url] = (seconds, assets); }
 
         public static void Launch()
         {
