@@ -8,9 +8,9 @@ using System.Collections;
 public class BlinkLineEffect : MonoBehaviour
 {
     /// <summary>
-    /// Static, so every BlinkLineEffect reads and flips this same flag.
+    /// Each line's own, so lines that win together blink side by side.
     /// </summary>
-    public static bool isBlink=false;
+    public bool isBlink=false;
 
 	// Use this for initialization
 	void Start () {

@@ -29,8 +29,10 @@ public class SlotMachine : MonoBehaviour {
 	public GameObject[] themeEffects;
 
 	public Reel[] reels;
-	// One sprite for each payline, shown while that line wins.
+	// One sprite for each payline; a copy of it is shown while that line wins, so that its
+	// BlinkLineEffect starts afresh each win.
 	public GameObject[] lineSprites;
+	List<GameObject> shownLines = new List<GameObject>();
 	public float reelSpeed = 1f;
 
 	// True while no panel or popup covers the machine; a spin starts only then.
@@ -111,8 +113,9 @@ public class SlotMachine : MonoBehaviour {
 
 		isSpinning = true;
 		IsGameSceneactive = false;
-		foreach (GameObject line in lineSprites)
-			line.SetActive(false);
+		foreach (GameObject line in shownLines)
+			Destroy(line);
+		shownLines.Clear();
 		txtTotalWin.text = "0";
 		StartCoroutine(SpinReels());
 	}
@@ -144,7 +147,10 @@ public class SlotMachine : MonoBehaviour {
 			int points = LinePoints(window, paylines[i]);
 			if (points > 0) {
 				win += points * GLOBAL.selectedbet;
-				lineSprites[i].SetActive(true);
+				GameObject line = (GameObject)Instantiate(lineSprites[i], lineSprites[i].transform.position, Quaternion.identity);
+				line.transform.parent = lineSprites[i].transform.parent;
+				line.SetActive(true);
+				shownLines.Add(line);
 			}
 		}
 		GLOBAL.totalCredit += win;

@@ -1,5 +1,6 @@
 // Jobs 21 to 24: the components placed in the scenes, and pausing.
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,10 +18,16 @@ public class ComponentTests : GameTest
         Assert.Equal(-240 + 15f, At("Sound").y);
         Assert.True(Find("Exit").GetComponent<BoxCollider2D>().isTrigger);
         Assert.Equal(0f, At("Leaderboard").x);
-        Do("wait 1.1");
+        Do("wait 0.5", "click Play", "click ThemesBack", "wait 2");
         Assert.Equal(At("Sound").x + 60, At("Leaderboard").x);
         Assert.Equal(At("Sound").y, At("Leaderboard").y);
         Assert.Equal(1.5f, Find("Logo").transform.localScale.x);
+    }
+
+    static float[] ShownLineAlphas()
+    {
+        return Engine.SceneObjects().Where(go => go.GetComponent<BlinkLineEffect>() != null && Player.Visible(go))
+            .Select(go => go.GetComponent<SpriteRenderer>().color.a).ToArray();
     }
 
     [Fact]
@@ -28,11 +35,19 @@ public class ComponentTests : GameTest
     {
         StartGame();
         SpinWith("1 2 3 4 5", "0 0 0 6 7", "2 3 4 5 6");
-        SpriteRenderer line = Find("Line1").GetComponent<SpriteRenderer>();
         Do("wait 0.25");
-        Assert.Equal(0f, line.color.a);
+        Assert.Equal(new[] { 0f }, ShownLineAlphas());
         Do("wait 0.2");
-        Assert.Equal(1f, line.color.a);
+        Assert.Equal(new[] { 1f }, ShownLineAlphas());
+        Do("wait 2");
+        SpinWith("0 0 0 4 5", "1 1 1 6 7", "2 3 4 5 6");
+        Assert.NotNull(Find("Line1(Clone)"));
+        Assert.NotNull(Find("Line2(Clone)"));
+        Do("wait 0.25");
+        float[] first = ShownLineAlphas();
+        Assert.Equal(2, first.Length);
+        Do("wait 0.2");
+        Assert.All(ShownLineAlphas().Zip(first), pair => Assert.NotEqual(pair.First, pair.Second));
     }
 
     [Fact]

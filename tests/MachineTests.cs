@@ -49,8 +49,8 @@ public class MachineTests : GameTest
         Assert.Equal("750", Text("Win"));
         Assert.Equal("49250", Text("GameCredits"));
         Assert.Equal(49250, Saved(CONSTANT.GAME_MONEY_STRING));
-        Assert.True(Find("Line1").activeSelf);
-        Assert.False(Find("Line2").activeSelf);
+        Assert.NotNull(Find("Line1(Clone)"));
+        Assert.Null(Find("Line2(Clone)"));
     }
 
     [Fact]
@@ -89,7 +89,7 @@ public class MachineTests : GameTest
         Do("wait 2", "click LineUp");
         SpinWith("0 0 0 0 0", NoWinMiddle, NoWinBottom);
         Assert.Equal("" + 30 * 150, Text("Win"));
-        Assert.True(Find("Line2").activeSelf);
+        Assert.NotNull(Find("Line2(Clone)"));
     }
 
     [Fact]

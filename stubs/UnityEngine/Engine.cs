@@ -250,13 +250,12 @@ namespace UnityEngine
             });
         }
 
-        /// <summary>The object has just become inactive: OnDisable, and its coroutines and invokes stop.</summary>
+        /// <summary>The object has just become inactive: OnDisable, and its coroutines stop; its invokes go on.</summary>
         internal static void Deactivated(GameObject go)
         {
             Disable(go);
             foreach (Routine r in routines.ToArray())
                 if (!r.owner.go.activeInHierarchy) Finish(r);
-            invocations.RemoveAll(i => !i.owner.go.activeInHierarchy);
         }
 
         static void Disable(GameObject go) { Walk(go, b => { if (b.awakened && b.enabled) Send(b, "OnDisable"); }); }
@@ -450,7 +449,7 @@ namespace UnityEngine
             foreach (Invocation i in invocations.ToArray())
             {
                 if (!invocations.Contains(i)) continue;
-                if (i.owner.destroyed || !i.owner.go.activeInHierarchy)
+                if (i.owner.destroyed)
                 {
                     invocations.Remove(i);
                     continue;
