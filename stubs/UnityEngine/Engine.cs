@@ -83,7 +83,7 @@ namespace UnityEngine
             return made;
         }
 
-        /// <summary>Serves a bundle at a url: its first asset is the main one.</summary>
+        /// <summary>Serves a bundle at a url, downloaded in the given seconds: its first asset is the main one.</summary>
         public static void RegisterBundle(string url, float seconds, params Object[] assets) { WWW.served[url] = (seconds, assets); }
 
         public static void Launch()
