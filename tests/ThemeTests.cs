@@ -120,6 +120,7 @@ public class ThemeTests : GameTest
         Do("wait 8");
         Assert.NotNull(Text("NetworkNoticeText"));
         Assert.False(Find("DownloadBar5").activeSelf);
+        Assert.Equal("MainMenu", Engine.SceneName);
         Do("click NetworkNoticeClose", "unstall", "click Theme6", "wait 4");
         Assert.Equal(6, GLOBAL.selectedTheme);
         Assert.Equal(0, Saved("Level5"));
