@@ -44,6 +44,7 @@ public class GuiManager : MonoBehaviour {
 	public void OnHome() {
 		SoundManager.instance.PlayButtonClickSound();
 		PlayerPrefs.SetInt("CurrentPanel", 1);
+		GLOBAL.autoSpin = 0;
 		Loader.instance.LoadLevel("MainMenu");
 	}
 }

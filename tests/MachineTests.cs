@@ -275,10 +275,13 @@ public class MachineTests : GameTest
     public void HomeReturnsToTheMenuWhereAnotherThemeCanBePlayed()
     {
         StartGame(1, (CONSTANT.GAME_LEVEL_STRING, 3));
-        Do("click Spin", "wait 4", "click Home", "wait 1");
+        Do("click AutoSpin", "click AutoSpin5", "wait 2", "click Home", "wait 1");
         Assert.Equal("MainMenu", Engine.SceneName);
         Do("click Play", "click Theme3", "click Spin", "wait 4");
         Assert.Equal("500", Text("Bet"));
+        float bar = Bar;
+        Do("wait 26");
+        Assert.Equal(bar, Bar);
         int credits = Saved(CONSTANT.GAME_MONEY_STRING);
         Do("click Home", "wait 1", "click Credits");
         Assert.Equal("" + credits, Text("Credits"));
