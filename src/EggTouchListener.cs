@@ -63,7 +63,9 @@ public class EggTouchListener : MonoBehaviour {
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit))
             {
-                if (hit.transform.GetComponent<Egg>())
+                // An egg still at -1 has no number yet, so a tap before the numbers are given is
+                // ignored.
+                if (hit.transform.GetComponent<Egg>() && hit.transform.GetComponent<Egg>().GeneratedNo != -1)
                 {
                     SoundManager.instance.PlayNumberOpenSound();
                     // Disabling the collider keeps a picked egg from being raycast and counted
@@ -88,6 +90,8 @@ public class EggTouchListener : MonoBehaviour {
         AnimatedText.GetComponent<tk2dTextMesh>().text = bonusMoney == 0 ? generatedNo.ToString() : bonusMoney.ToString();
         // Picks of 4, 3 and 5 give bonusMoney 4, then 12, then 60.
         bonusMoney = bonusMoney == 0 ? bonusMoney + generatedNo : generatedNo * bonusMoney;
+        // Only this pick's rise is credited, so the credits gain the final prize once.
+        int addedBonus = bonusMoney - tempBonus;
        
 
         if (tempBonus == 0)
@@ -109,7 +113,7 @@ public class EggTouchListener : MonoBehaviour {
 
             displayAnimatedText();
             StartCoroutine(playTextAnimation());
-            GLOBAL.totalCredit += bonusMoney;
+            GLOBAL.totalCredit += addedBonus;
             Credit_text.GetComponent<tk2dTextMesh>().text = string.Empty + GLOBAL.totalCredit;
         }
         else
@@ -128,7 +132,7 @@ public class EggTouchListener : MonoBehaviour {
             AnimatedText.GetComponent<tk2dTextMesh>().text += " * " + generatedNo;
             displayAnimatedText();
             StartCoroutine(playTextAnimation());
-            GLOBAL.totalCredit += bonusMoney;
+            GLOBAL.totalCredit += addedBonus;
             Credit_text.GetComponent<tk2dTextMesh>().text = string.Empty + GLOBAL.totalCredit;
         }
         AnimatedText.transform.position = touchedEgg.transform.position;
@@ -155,7 +159,7 @@ public class EggTouchListener : MonoBehaviour {
         List<int> usedindex = new List<int>();
         for (int i = 0; i < 4; i++)
         {
-            int randomOneIndex = UnityEngine.Random.Range(0, allEggs.Length - 1);
+            int randomOneIndex = UnityEngine.Random.Range(0, allEggs.Length);
             if (usedindex.Contains(randomOneIndex))
             {
                 i--;
@@ -170,7 +174,7 @@ public class EggTouchListener : MonoBehaviour {
 
         foreach (GameObject egg in allEggs)
         {
-            if (egg.transform.GetComponent<Egg>().GeneratedNo == 1)
+            if (usedindex.Contains(System.Array.IndexOf(allEggs, egg)))
             {
                 continue;
             }

@@ -122,16 +122,27 @@ public class MachineTests : GameTest
         StartGame();
         SpinWith("11 0 11 3 11", NoWinMiddle, NoWinBottom, SeedFor(1));
         Assert.False(SlotMachine.instance.IsGameSceneactive);
-        Do("wait 1");
-        int[] numbers = Enumerable.Range(1, 3).Select(i => Find("Egg" + i).GetComponent<Egg>().GeneratedNo).ToArray();
         int before = GLOBAL.totalCredit;
+        Do("tap Egg1", "wait 1");
+        Assert.Equal(before, GLOBAL.totalCredit);
+        int[] numbers = Enumerable.Range(1, 3).Select(i => Find("Egg" + i).GetComponent<Egg>().GeneratedNo).ToArray();
         Do("tap Egg1", "wait 3", "tap Egg2", "wait 3", "tap Egg3", "wait 4");
         int product = numbers[0] * numbers[1] * numbers[2];
         Assert.Equal("" + product, Text("TotalWinMoney"));
-        Assert.Equal(before + numbers[0] + numbers[0] * numbers[1] + product, GLOBAL.totalCredit);
+        Assert.Equal(before + product, GLOBAL.totalCredit);
         Assert.Equal(GLOBAL.totalCredit, Saved(CONSTANT.GAME_MONEY_STRING));
         Do("click TotalWinClose");
         Assert.True(SlotMachine.instance.IsGameSceneactive);
+        // Any of the six eggs can be one of the four that hold 1.
+        var ones = new System.Collections.Generic.HashSet<string>();
+        for (int round = 0; round < 8; round++)
+        {
+            Find("EggPanel").SetActive(true);
+            Do("wait 1");
+            ones.UnionWith(Engine.SceneObjects().Where(go => go.GetComponent<Egg>() is Egg egg && egg.GeneratedNo == 1).Select(go => go.name));
+            Find("EggPanel").SetActive(false);
+        }
+        Assert.Equal(6, ones.Count);
     }
 
     [Fact]
