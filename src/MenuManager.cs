@@ -289,9 +289,11 @@ public class MenuManager : MonoBehaviour
         {
             authenticationUser();
         }
-
-        // show leaderboard UI
-        ShowLeaderboard();
+        else
+        {
+            // show leaderboard UI
+            ShowLeaderboard();
+        }
     }
 
     void authenticationUser()
@@ -310,6 +312,8 @@ public class MenuManager : MonoBehaviour
                         "\nIsUnderage: " + Social.localUser.underage;
                     Debug.Log(userInfo);
                     Loadleaderboard();
+                    // Sign-in answers later, so the board is shown once it has succeeded.
+                    ShowLeaderboard();
                 }
                 else
                 {

@@ -114,7 +114,7 @@ public class MenuTests : GameTest
     public void LeaderboardSignsInLoadsScoresAndShowsTheBoard()
     {
         Launch();
-        Do("click Leaderboard");
+        Do("click Leaderboard", "wait 0.1");
         string played = log.ToString();
         Assert.Contains("Authentication successful", played);
         Assert.True(played.IndexOf("load scores") < played.IndexOf("leaderboard UI shown"));

@@ -37,6 +37,8 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<Object> destroyQueue = new List<Object>();
+        /// <summary>A service's answers, given on the next frame as a server's would come.</summary>
+        internal static readonly List<Action> answers = new List<Action>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
@@ -98,6 +100,7 @@ namespace UnityEngine
             frame++;
             time += DeltaTime;
             WWW.AdvanceAll();
+            foreach (Action answer in answers.ToArray()) { answers.Remove(answer); answer(); }
             RunStarts();
             Triggers();
             foreach (MonoBehaviour b in Behaviours())
@@ -159,6 +162,7 @@ namespace UnityEngine
             routines.Clear();
             invocations.Clear();
             destroyQueue.Clear();
+            answers.Clear();
             touching.Clear();
             time = 0;
             frame = 0;

@@ -1,7 +1,7 @@
 // Stand-in for the engine's social platform (UnityEngine.Social, UnityEngine.SocialPlatforms),
 // which would sign in to the Google Play games service. That sign-in service is not rebuilt: the
-// player signs in as the local player, no scores are kept on this machine, and the leaderboard
-// and achievement screens are written to the player log.
+// player signs in as the local player, answered on the next frame, no scores are kept on this
+// machine, and the leaderboard and achievement screens are written to the player log.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -35,7 +35,7 @@ namespace UnityEngine.SocialPlatforms
         {
             userName = Environment.UserName;
             id = "local";
-            callback(true);
+            Engine.answers.Add(() => callback(true));
         }
     }
 
