@@ -52,8 +52,8 @@ public class CONSTANT {
     /// </summary>
     public static int[][] DIAMOND_PRICES = new int[][]{
         new int[] { 10000, 20000, 50000 },
-        new int[] { 20000, 50000, 750000 },
-        new int[] { 50000, 750000, 100000 },
+        new int[] { 20000, 50000, 75000 },
+        new int[] { 50000, 75000, 100000 },
         new int[] { 75000, 100000, 150000 }
     };
 

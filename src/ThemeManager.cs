@@ -180,10 +180,10 @@ public class ThemeManager : MonoBehaviour {
 			alp = alp + 0.025f;
 			FadeOut.color = new Vector4 (0f, 0f, 0f, alp);
 		}
-		// Each flag clears only when alp equals its end value exactly.
-		if (alp == 1)
+		// Each flag clears once alp reaches or passes its end value, as 0.025 steps miss it.
+		if (alp >= 1)
 			fadeOut = false;
-		else if (alp == 0)
+		else if (alp <= 0)
 			fadeIn = false;
 
 
