@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class Centre_Thing : MonoBehaviour
 {
-	Vector3 he;
-	Vector3 she1;
-	Vector3 she;
-	float cx;
-	string just_theme;
+	Vector3 exitPosition;
+	Vector3 enterStartPosition;
+	Vector3 enterPosition;
+	float offsetX;
+	string lastTheme;
 	// Use this for initialization
 	void Start ()
 	{
@@ -17,24 +17,24 @@ public class Centre_Thing : MonoBehaviour
 	/// Theme-tagged objects grow to full scale while inside this trigger; any object leaving
 	/// shrinks to 0.8, highlighting the centred theme.
 	/// </summary>
-	public void OnTriggerEnter (Collider ting)
+	public void OnTriggerEnter (Collider other)
 	{
-		if (ting.tag == "Theme") {
-			she1 = ting.transform.position;
-			she = ting.transform.position;
-			cx = she.x - she1.x;
-			just_theme = ting.name;
-			Debug.Log(ting.name);
-			iTween.ScaleTo (ting.collider.gameObject, iTween.Hash ("x", 1, "y", 1, "easeType", "easeInOutSine" , "loopType", "none", "delay",0f));
+		if (other.tag == "Theme") {
+			enterStartPosition = other.transform.position;
+			enterPosition = other.transform.position;
+			offsetX = enterPosition.x - enterStartPosition.x;
+			lastTheme = other.name;
+			Debug.Log(other.name);
+			iTween.ScaleTo (other.collider.gameObject, iTween.Hash ("x", 1, "y", 1, "easeType", "easeInOutSine" , "loopType", "none", "delay",0f));
 
 		}
 	}
 
-	public void OnTriggerExit (Collider ting1)
+	public void OnTriggerExit (Collider other)
 	{
-		he = ting1.transform.position;
-		just_theme = ting1.name;
-		Debug.Log(ting1.name);
-		iTween.ScaleTo (ting1.gameObject, iTween.Hash ("x", 0.8f, "y", 0.8f, "easeType", "easeInOutSine" , "loopType", "none", "delay", 0f));
+		exitPosition = other.transform.position;
+		lastTheme = other.name;
+		Debug.Log(other.name);
+		iTween.ScaleTo (other.gameObject, iTween.Hash ("x", 0.8f, "y", 0.8f, "easeType", "easeInOutSine" , "loopType", "none", "delay", 0f));
 	}
 }
