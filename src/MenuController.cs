@@ -14,7 +14,7 @@ public class MenuController : MonoBehaviour {
 	public tk2dTextMesh totalBetText;
 
 	// Slot machine's elements of gui...
-	private static MenuController insance;
+	private static MenuController instance;
 
 	// Auto Spin Menu...
 	public GameObject AutoSpinMenu;
@@ -77,7 +77,7 @@ public class MenuController : MonoBehaviour {
 	public static MenuController Instance {
 		get
 		{
-			return insance;
+			return instance;
 		}
 	}
 
@@ -85,7 +85,7 @@ public class MenuController : MonoBehaviour {
 	void Awake()
 	{
 		// Last instance to wake wins; there is no duplicate check.
-		insance = this;
+		instance = this;
 	}
 
 	// Use this for initialization
@@ -98,12 +98,12 @@ public class MenuController : MonoBehaviour {
 		SoundManager.instance.PlayGamePlaySound ();
 
 		InstantiateAssetBundles ();
-		SlotMachine.instance.instructionsObjkts();
+		SlotMachine.instance.hideInstructionPanel();
 		iTween.ScaleTo (DoubleUpBtn,iTween.Hash("x",1.4f,"y",1.8f,"easeType","easeInOutSine","loopType","pingPong","delay",0));
 	}
 
 	// Linking Inspector Elements With Slot Machine Logic Script
-	public void Something()
+	public void LinkSlotMachineElements()
 	{
 		SlotMachine.instance.topCollider = topCollider;
 		SlotMachine.instance.instructionPanel = instructionPanel;
@@ -174,7 +174,7 @@ public class MenuController : MonoBehaviour {
 			currentSlotMachine.name="SlotMachine";
 			currentSlotMachine.transform.parent = GameScene;
 			currentSlotMachine.transform.localScale = new Vector3 (0.8f, 0.8f, 1f);
-			Something ();
+			LinkSlotMachineElements ();
 			SpinBtn.GetComponent<tk2dUIItem> ().sendMessageTarget = currentSlotMachine;
 		} else if (GLOBAL.selectedTheme > 3) {
 			GameObject currentSlotMachine;
@@ -186,7 +186,7 @@ public class MenuController : MonoBehaviour {
 			currentSlotMachine.name="SlotMachine";
 			currentSlotMachine.transform.parent = Instance.GameScene;
 			currentSlotMachine.transform.localScale = new Vector3 (0.8f, 0.8f, 1f);
-			Something ();
+			LinkSlotMachineElements ();
 			SpinBtn.GetComponent<tk2dUIItem> ().sendMessageTarget = currentSlotMachine;
 		}else{
 			Debug.Log("No More Themes To Play");

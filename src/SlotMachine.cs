@@ -10,7 +10,7 @@ public class SlotMachine : MonoBehaviour {
 
 	public static SlotMachine instance;
 
-	// Linked by MenuController.Something...
+	// Linked by MenuController.LinkSlotMachineElements...
 	public GameObject topCollider;
 	public GameObject instructionPanel;
 	public GameObject GamePanel;
@@ -22,7 +22,7 @@ public class SlotMachine : MonoBehaviour {
 	public tk2dTextMesh txtFreeSpin;
 	public tk2dTextMesh txtLevelNumber;
 
-	// Sized in the prefab; MenuController.Something fills them. GamePlays: 0 odd or even, 1 eggs, 2 cards.
+	// Sized in the prefab; MenuController.LinkSlotMachineElements fills them. GamePlays: 0 odd or even, 1 eggs, 2 cards.
 	public List<GameObject> GamePlays;
 	public Transform[] popups;
 	public ParticleSystem[] coinParticles;
@@ -297,7 +297,7 @@ public class SlotMachine : MonoBehaviour {
 	}
 
 	// The instructions start closed, until asked for.
-	public void instructionsObjkts() {
+	public void hideInstructionPanel() {
 		instructionPanel.SetActive(false);
 	}
 
