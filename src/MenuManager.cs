@@ -76,7 +76,7 @@ public class MenuManager : MonoBehaviour
 
         // Registered in Awake, so the listener exists before Start starts the ad service. Only the
         // "show" state is tracked. A null adState would throw on Equals.
-        Heyzap.HZInterstitialAd.AdDisplayListener myog = delegate (string adState, string adTag) {
+        Heyzap.HZInterstitialAd.AdDisplayListener displayListener = delegate (string adState, string adTag) {
             if (adState.Equals("show"))
             {
                 AppsFlyer.trackEvent("ads show", "0");
@@ -105,7 +105,7 @@ public class MenuManager : MonoBehaviour
             }
         };
 
-        Heyzap.HZInterstitialAd.SetDisplayListener(myog);
+        Heyzap.HZInterstitialAd.SetDisplayListener(displayListener);
     }
 
     public void OnEnable()

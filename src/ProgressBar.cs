@@ -263,7 +263,7 @@ public class ProgressBar : MonoBehaviour {
 		StartCoroutine(ShowPopUp());
 	}
 
-	public IEnumerator abc()
+	public IEnumerator HideAutoSpinPopup()
 	{
 		yield return new WaitForSeconds(3f);
 		iTween.ScaleTo(autospinPopup.gameObject,iTween.Hash("x",0,"y",0, "easeType", "easeInOutExpo", "loopType", "none", "delay",.0f));
@@ -441,14 +441,14 @@ public class ProgressBar : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// Levels 15, 45, 60 and 75 show the auto-spin popup; the shrink in abc starts on every level,
-	/// whether or not the popup appeared.
+	/// Levels 15, 45, 60 and 75 show the auto-spin popup; the shrink in HideAutoSpinPopup starts on
+	/// every level, whether or not the popup appeared.
 	/// </summary>
 	public IEnumerator AutoSpinPopup()
 	{
 		Debug.Log("AutoSpinPopup Called.");
         yield return new WaitForSeconds(0f);
-		StartCoroutine(abc());
+		StartCoroutine(HideAutoSpinPopup());
 		if (GLOBAL.getLevelNumber() == 15) {
 			newLevelSprite.GetComponent<SpriteRenderer>().sprite = autospinPopSprites[0];
 			iTween.ScaleTo(autospinPopup.gameObject,iTween.Hash("x",1.4f,"y",1.4f, "easeType", "easeInOutExpo", "loopType", "none", "delay",.0f));

@@ -102,13 +102,13 @@ public class ThemeManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// cadi is 0 for the left arrow and 1 for the right arrow. The arrow comes back after half a
-	/// second.
+	/// buttonIndex is 0 for the left arrow and 1 for the right arrow. The arrow comes back after
+	/// half a second.
 	/// </summary>
-	IEnumerator CheckScroll(int cadi){
+	IEnumerator CheckScroll(int buttonIndex){
 		
 		yield return new WaitForSeconds(0.5f);
-		scrollBtns[cadi].SetActive(true);
+		scrollBtns[buttonIndex].SetActive(true);
 		
 	}
 	
