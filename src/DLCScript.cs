@@ -27,7 +27,7 @@ public class DLCScript : MonoBehaviour
     float downloaded = 0f;
     float downloadedCache = -0.5f;
     float percent = 0;
-    int i = 0;
+    int barIndex = 0;
 
     public static DLCScript _instance;
     bool isDownloadInitiated = false;
@@ -64,57 +64,57 @@ public class DLCScript : MonoBehaviour
 
     /// <summary>
     /// Maps asset numbers 4 to 15 onto bar index 0 to 11, for example 7 gives 3; other values leave
-    /// i unchanged.
+    /// barIndex unchanged.
     /// </summary>
-    public void iValue(int k)
+    public void SetBarIndex(int k)
     {
         if (k == 4)
         {
-            i = 0;
+            barIndex = 0;
         }
         if (k == 5)
         {
-            i = 1;
+            barIndex = 1;
         }
         if (k == 6)
         {
-            i = 2;
+            barIndex = 2;
         }
         if (k == 7)
         {
-            i = 3;
+            barIndex = 3;
         }
         if (k == 8)
         {
-            i = 4;
+            barIndex = 4;
         }
         if (k == 9)
         {
-            i = 5;
+            barIndex = 5;
         }
         if (k == 10)
         {
-            i = 6;
+            barIndex = 6;
         }
         if (k == 11)
         {
-            i = 7;
+            barIndex = 7;
         }
         if (k == 12)
         {
-            i = 8;
+            barIndex = 8;
         }
         if (k == 13)
         {
-            i = 9;
+            barIndex = 9;
         }
         if (k == 14)
         {
-            i = 10;
+            barIndex = 10;
         }
         if (k == 15)
         {
-            i = 11;
+            barIndex = 11;
         }
     }
     public void CloseNetworkFail()
@@ -146,7 +146,7 @@ public class DLCScript : MonoBehaviour
         if (Application.loadedLevel == 0)
         {
 
-            DownloadBars[i].gameObject.SetActive(false);
+            DownloadBars[barIndex].gameObject.SetActive(false);
             Debug.LogError("Network fail Called 2 " );
             Debug.LogError("Network fail Called 5 ");
             for (int k = 0; k <= 14; k++)
@@ -179,9 +179,7 @@ public class DLCScript : MonoBehaviour
     /// </summary>
     public IEnumerator DownloadAndCache(int postAsset)
     {
-        iValue(postAsset);
-        // This loop variable hides the field i; after the loop, DownloadBars[i] again means the
-        // bar index set by iValue.
+        SetBarIndex(postAsset);
         for (int i = 0; i <= 14; i++)
         {
             Debug.Log("Box collider false");
@@ -203,7 +201,7 @@ public class DLCScript : MonoBehaviour
         
         // The first check runs at once and only records progress, because downloadedCache starts
         // at -0.5; after that, two readings 7 seconds apart that match mean a stall.
-        InvokeRepeating("checkAfter30Sec", 0f, 7.0f);
+        InvokeRepeating("checkForStall", 0f, 7.0f);
         InvokeRepeating("CheckConnection", 1f, 1f);
         www = WWW.LoadFromCacheOrDownload(BundleURL + postAsset + ".unity3d", version);
        
@@ -212,7 +210,7 @@ public class DLCScript : MonoBehaviour
             Debug.LogError("" + BundleURL + postAsset + ".unity3d");
             isDownloading = false;
             isDownloadInitiated = false;
-            CancelInvoke("checkAfter30Sec");
+            CancelInvoke("checkForStall");
             CancelInvoke("CheckConnection");
             Debug.Log("done");
             if (www != null)
@@ -223,7 +221,7 @@ public class DLCScript : MonoBehaviour
                     Debug.LogError("into www.error now");
                     if (Application.loadedLevel == 0)
                     {
-                        DownloadBars[i].SetActive(false);
+                        DownloadBars[barIndex].SetActive(false);
                     }
                     notfParent.GetComponent<BoxCollider>().enabled = true;
                     iTween.ScaleTo(networkNotf, iTween.Hash("x", 1.5f, "y", 1.5f, "easeType", "easeInOutSine", "loopType", "none", "delay", 0));
@@ -238,7 +236,7 @@ public class DLCScript : MonoBehaviour
                 
                 
 
-                // A value of 1 marks this theme as downloaded; checkAfter30Sec skips stall
+                // A value of 1 marks this theme as downloaded; checkForStall skips stall
                 // handling for a downloading theme whose flag is 1.
                 if (PlayerPrefs.GetInt("Level"+postAsset) == 0)
                 {
@@ -379,14 +377,14 @@ public class DLCScript : MonoBehaviour
         }
     }
 
-    void checkAfter30Sec()
+    void checkForStall()
     {
         downloaded = www.progress;
         Debug.LogError("Inside Check After 30 sec: " + downloaded + " : " + downloadedCache);
 
-        // Progress reading 0.42 at two checks in a row, while the downloading theme (bar i is
-        // theme i + 4) is not yet marked downloaded, counts as a failure.
-        if (downloadedCache == downloaded && isDownloading && PlayerPrefs.GetInt("Level"+(i+4))!=1)
+        // Progress reading 0.42 at two checks in a row, while the downloading theme (bar barIndex
+        // is theme barIndex + 4) is not yet marked downloaded, counts as a failure.
+        if (downloadedCache == downloaded && isDownloading && PlayerPrefs.GetInt("Level"+(barIndex+4))!=1)
         {
             {
                 Debug.Log("!networkconnectivity in the downloading if(Loop) !!");
@@ -399,9 +397,9 @@ public class DLCScript : MonoBehaviour
                 NetworkFail();
                 if (Application.loadedLevel == 0)
                 {
-                    DownloadBars[i].gameObject.SetActive(false);
+                    DownloadBars[barIndex].gameObject.SetActive(false);
                 }
-                CancelInvoke("checkAfter30Sec");
+                CancelInvoke("checkForStall");
             }
         }
         else
@@ -431,17 +429,17 @@ public class DLCScript : MonoBehaviour
             {
                 if (Application.loadedLevel == 0)
                 {
-                    DownloadBars[i].gameObject.SetActive(true);
-                    fillSprites[i].transform.localScale = new Vector3(www.progress, 1, 1);
+                    DownloadBars[barIndex].gameObject.SetActive(true);
+                    fillSprites[barIndex].transform.localScale = new Vector3(www.progress, 1, 1);
                 }
             }
             else if (www.isDone)
             {
                 CancelInvoke("CheckConnection");
-                CancelInvoke("checkAfter30Sec");
+                CancelInvoke("checkForStall");
                 if (Application.loadedLevel == 0)
                 {
-                    DownloadBars[i].gameObject.SetActive(false);
+                    DownloadBars[barIndex].gameObject.SetActive(false);
                 }
 
             }
