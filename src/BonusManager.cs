@@ -16,8 +16,6 @@ public class BonusManager : MonoBehaviour
 
     void Start()
     {
-        int count= GLOBAL.getLevelNumber();
-        int bonusChips = 0;
         instance = this;
         GameObject.DontDestroyOnLoad(this.gameObject);
         currentDate = System.DateTime.Now;

@@ -31,7 +31,7 @@ public class EggTouchListener : MonoBehaviour {
         // has reset them to -1.
         Invoke("GenerateAllEggNo", 0.5f);
         bonusText.text = string.Empty + bonusMoney;
-        Credit_text.GetComponent<tk2dTextMesh>().text = string.Empty + GLOBAL.totalCredit;
+        Credit_text.text = string.Empty + GLOBAL.totalCredit;
         AnimatedText.SetActive(false);
         AnimatedText.GetComponent<Animator>().enabled = false;
 
@@ -114,7 +114,7 @@ public class EggTouchListener : MonoBehaviour {
             displayAnimatedText();
             StartCoroutine(playTextAnimation());
             GLOBAL.totalCredit += addedBonus;
-            Credit_text.GetComponent<tk2dTextMesh>().text = string.Empty + GLOBAL.totalCredit;
+            Credit_text.text = string.Empty + GLOBAL.totalCredit;
         }
         else
         {
@@ -133,7 +133,7 @@ public class EggTouchListener : MonoBehaviour {
             displayAnimatedText();
             StartCoroutine(playTextAnimation());
             GLOBAL.totalCredit += addedBonus;
-            Credit_text.GetComponent<tk2dTextMesh>().text = string.Empty + GLOBAL.totalCredit;
+            Credit_text.text = string.Empty + GLOBAL.totalCredit;
         }
         AnimatedText.transform.position = touchedEgg.transform.position;
 
@@ -207,7 +207,7 @@ public class EggTouchListener : MonoBehaviour {
     public void OnBack()
     {
         StopAllCoroutines();
-        Credit_text.GetComponent<tk2dTextMesh>().text = string.Empty + GLOBAL.totalCredit;
+        Credit_text.text = string.Empty + GLOBAL.totalCredit;
         SlotMachine.instance.txttotalCredits.text = string.Empty + GLOBAL.totalCredit;
         GuiManager.instance.StoreGameMoney();
         gameObject.SetActive(false);

@@ -115,7 +115,7 @@ public class MenuController : MonoBehaviour {
 		SlotMachine.instance.txtFreeSpin = txtFreeSpin;
 		SlotMachine.instance.txtLevelNumber = txtLevelNumber;
 		SlotMachine.instance.SpinBtn = SpinBtn;
-		SlotMachine.instance.txttotalCredits.GetComponent<tk2dTextMesh> ().text = "" + GLOBAL.totalCredit;
+		SlotMachine.instance.txttotalCredits.text = "" + GLOBAL.totalCredit;
 		SlotMachine.instance.DisplayCredit ();
 
 
@@ -369,7 +369,6 @@ public class MenuController : MonoBehaviour {
 	private int getMaxBetValue()
 	{
 		int bet  = 0;
-		int level = GLOBAL.getLevelNumber ();
 
 		if (GLOBAL.selectedTheme == 1) {
 			bet = 500;
@@ -416,7 +415,6 @@ public class MenuController : MonoBehaviour {
 	private int getMinBetValue()
 	{
 		int bet  = 0;
-		int level = GLOBAL.getLevelNumber ();
 		if (GLOBAL.selectedTheme == 1) {
 			bet = 100;
 		} else if (GLOBAL.selectedTheme == 2) {
@@ -463,7 +461,6 @@ public class MenuController : MonoBehaviour {
 	/// </summary>
 	public int getFirstIndex()
 	{
-		int level = GLOBAL.getLevelNumber ();
 		int ret = 0;
 
 		if (GLOBAL.selectedTheme == 1) {

@@ -120,7 +120,6 @@ public class ProgressBar : MonoBehaviour {
 		float finalBet = CONSTANT.betList[MenuController.Instance.getFirstIndex()][GLOBAL.selectedbetIndex];
 		Debug.LogError("global.selectedbetIndex" + GLOBAL.selectedbetIndex);
 		Debug.LogError("finalbet" + finalBet);
-		int levelNumber = GLOBAL.getLevelNumber();
 		progress = GLOBAL.selectedbet / (finalBet*progressKatsayi);
 
         Debug.Log("progressKatsayi" + progressKatsayi);

@@ -48,7 +48,7 @@ public class ThemeManager : MonoBehaviour {
 		// Credits are reloaded from PlayerPrefs here, which replaces whatever GLOBAL.totalCredit
 		// held before.
 		GLOBAL.totalCredit = PlayerPrefs.GetInt ("GameMoneyForSlot");
-		ttlCredTxt.gameObject.GetComponent<tk2dTextMesh> ().text = "" +GLOBAL.totalCredit;
+		ttlCredTxt.text = "" +GLOBAL.totalCredit;
 		Debug.Log ("totalcreds = " + GLOBAL.totalCredit);
 		txtUnLockThememsg.gameObject.SetActive(false);
 		// This is the count of unlocked themes, not an index. Themes below that index are drawn
