@@ -35,11 +35,10 @@ public class BonusManager : MonoBehaviour
                 {
                   
                     getBonusChipsAccordingToLevel();
-                    // 100000 is the fallback when the money key is absent; the key matches
-                    // CONSTANT.GAME_MONEY_STRING.
-                    int temp1 = PlayerPrefs.GetInt("GameMoneyForSlot", 100000);
+                    // 100000 is the fallback when the money key is absent.
+                    int temp1 = PlayerPrefs.GetInt(CONSTANT.GAME_MONEY_STRING, 100000);
                     temp1 = temp1 + getBonusChipsAccordingToLevel();
-                    PlayerPrefs.SetInt("GameMoneyForSlot", temp1);
+                    PlayerPrefs.SetInt(CONSTANT.GAME_MONEY_STRING, temp1);
                     GLOBAL.totalCredit = temp1;
                     bonusText.text = "Congratulations... " + "\n  You Got " + getBonusChipsAccordingToLevel()+ " Bonus Credits";
                     popupObject.SetActive(true);
@@ -102,9 +101,9 @@ public class BonusManager : MonoBehaviour
     {
         Debug.Log("Burada çalıştı");
         getBonusChipsAccordingToLevel();
-        int temp1 = PlayerPrefs.GetInt("GameMoneyForSlot", 100000);
+        int temp1 = PlayerPrefs.GetInt(CONSTANT.GAME_MONEY_STRING, 100000);
         temp1 = temp1 + getBonusChipsAccordingToLevel();
-        PlayerPrefs.SetInt("GameMoneyForSlot", temp1);
+        PlayerPrefs.SetInt(CONSTANT.GAME_MONEY_STRING, temp1);
         GLOBAL.totalCredit = temp1;
         bonusText.text = "Congratulations... " + "\n  You Got " + getBonusChipsAccordingToLevel() + " Bonus Credits";
         popupObject.SetActive(true);

@@ -5,8 +5,7 @@ public class CONSTANT {
     public const float SPIN_SLOT_TIME = 0.5f;
     public const int TOTAL_FREE_SPIN = 5;
     /// <summary>
-    /// These are PlayerPrefs keys; GameMoneyForSlot is also written as a literal elsewhere, so a
-    /// rename must change both.
+    /// These are PlayerPrefs keys.
     /// </summary>
     public const string GAME_MONEY_STRING = "GameMoneyForSlot";
     public const string GAME_LEVEL_STRING = "GameLevelForSlot";

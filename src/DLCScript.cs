@@ -39,7 +39,7 @@ public class DLCScript : MonoBehaviour
     void Awake()
     {
         // Seeds 50000 credits on the very first run only.
-        if (!PlayerPrefs.HasKey("GameMoneyForSlot"))
+        if (!PlayerPrefs.HasKey(CONSTANT.GAME_MONEY_STRING))
         {
             PlayerPrefs.SetInt(CONSTANT.GAME_MONEY_STRING, 50000);
         }

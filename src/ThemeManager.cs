@@ -47,7 +47,7 @@ public class ThemeManager : MonoBehaviour {
 		Debug.Log("d"+PlayerPrefs.GetString("sysString1"));
 		// Credits are reloaded from PlayerPrefs here, which replaces whatever GLOBAL.totalCredit
 		// held before.
-		GLOBAL.totalCredit = PlayerPrefs.GetInt ("GameMoneyForSlot");
+		GLOBAL.totalCredit = PlayerPrefs.GetInt (CONSTANT.GAME_MONEY_STRING);
 		ttlCredTxt.text = "" +GLOBAL.totalCredit;
 		Debug.Log ("totalcreds = " + GLOBAL.totalCredit);
 		txtUnLockThememsg.gameObject.SetActive(false);
