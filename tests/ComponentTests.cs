@@ -1,4 +1,4 @@
-// Jobs 21 to 24: the components placed in the scenes, and pausing.
+// The components placed in the scenes, and pausing.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 12 to 20: the machine, and the rules that its spins rest on.
+// The machine, and the rules that its spins rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

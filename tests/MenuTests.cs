@@ -1,4 +1,4 @@
-// Jobs 1 to 7: the main menu.
+// The main menu.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 11: the shop, from the menu and from the game, on the billing stand-in.
+// The shop, from the menu and from the game, on the billing stand-in.
 using UnityEngine;
 using Xunit;
 

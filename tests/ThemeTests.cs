@@ -1,4 +1,4 @@
-// Jobs 8 to 10: the theme screen, the included themes and the downloaded ones.
+// The theme screen, the included themes and the downloaded ones.
 using System;
 using UnityEngine;
 using Xunit;
