@@ -36,10 +36,10 @@ public class BonusManager : MonoBehaviour
                   
                     getBonusChipsAccordingToLevel();
                     // 100000 is the fallback when the money key is absent.
-                    int temp1 = PlayerPrefs.GetInt(CONSTANT.GAME_MONEY_STRING, 100000);
-                    temp1 = temp1 + getBonusChipsAccordingToLevel();
-                    PlayerPrefs.SetInt(CONSTANT.GAME_MONEY_STRING, temp1);
-                    GLOBAL.totalCredit = temp1;
+                    int money = PlayerPrefs.GetInt(CONSTANT.GAME_MONEY_STRING, 100000);
+                    money = money + getBonusChipsAccordingToLevel();
+                    PlayerPrefs.SetInt(CONSTANT.GAME_MONEY_STRING, money);
+                    GLOBAL.totalCredit = money;
                     bonusText.text = "Congratulations... " + "\n  You Got " + getBonusChipsAccordingToLevel()+ " Bonus Credits";
                     popupObject.SetActive(true);
                     PlayerPrefs.SetInt("IsBonusGiven", 1);
@@ -101,10 +101,10 @@ public class BonusManager : MonoBehaviour
     {
         Debug.Log("Burada çalıştı");
         getBonusChipsAccordingToLevel();
-        int temp1 = PlayerPrefs.GetInt(CONSTANT.GAME_MONEY_STRING, 100000);
-        temp1 = temp1 + getBonusChipsAccordingToLevel();
-        PlayerPrefs.SetInt(CONSTANT.GAME_MONEY_STRING, temp1);
-        GLOBAL.totalCredit = temp1;
+        int money = PlayerPrefs.GetInt(CONSTANT.GAME_MONEY_STRING, 100000);
+        money = money + getBonusChipsAccordingToLevel();
+        PlayerPrefs.SetInt(CONSTANT.GAME_MONEY_STRING, money);
+        GLOBAL.totalCredit = money;
         bonusText.text = "Congratulations... " + "\n  You Got " + getBonusChipsAccordingToLevel() + " Bonus Credits";
         popupObject.SetActive(true);
     }

@@ -53,10 +53,10 @@ public class ThemeManager : MonoBehaviour {
 		txtUnLockThememsg.gameObject.SetActive(false);
 		// This is the count of unlocked themes, not an index. Themes below that index are drawn
 		// opaque and the rest at half alpha. The loop needs at least 15 entries in Themes.
-		int temp = GetUnlockedTheme();
+		int unlockedThemes = GetUnlockedTheme();
 		for(int i=0; i < 15; i++)
 		{
-			if(i < temp)
+			if(i < unlockedThemes)
 				Themes[i].GetComponent<SpriteRenderer>().color = new Color(255, 255, 255);
 			else
 				Themes[i].GetComponent<SpriteRenderer>().color = new Color(255, 255, 255,0.5f);
