@@ -22,7 +22,8 @@ public class SlotMachine : MonoBehaviour {
 	public tk2dTextMesh txtFreeSpin;
 	public tk2dTextMesh txtLevelNumber;
 
-	// Sized in the prefab; MenuController.LinkSlotMachineElements fills them. GamePlays: 0 odd or even, 1 eggs, 2 cards.
+	// Sized in the prefab; MenuController.LinkSlotMachineElements fills them.
+	// GamePlays: 0 odd or even, 1 eggs, 2 cards.
 	public List<GameObject> GamePlays;
 	public Transform[] popups;
 	public ParticleSystem[] coinParticles;
